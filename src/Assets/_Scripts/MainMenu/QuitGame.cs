@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class QuitGame : MonoBehaviour
+{
+    public void QuitGameButton()
+    {
+        SceneManager.LoadScene("Credits");
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class StartGameScript : MonoBehaviour {
+
+    string GameSceneName = "MainGame";
+
+    public void StartGameNow()
+    {
+        SceneManager.LoadScene(GameSceneName);
+    }
+}
