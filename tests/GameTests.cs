@@ -43,9 +43,14 @@ public class GameTests
 
     static List<Image> Slots(PlayerScript player) => Get<List<Image>>(Get<MessageUIDisplay>(player, "_playersUI"), "SymbolUI");
 
+    static List<Material> Materials() => Get<List<Material>>(Find<SymbolWardrobe>(), "_symbolMaterials");
+
     // The buttons that send a player's message, read from its panel's colours.
-    static string Message(PlayerScript player) => string.Concat(Slots(player).Select(slot =>
-        "ABXY"[Get<List<Material>>(Find<SymbolWardrobe>(), "_symbolMaterials").FindIndex(m => m.color.Equals(slot.color))]));
+    static string Message(PlayerScript player)
+    {
+        var materials = Materials();
+        return string.Concat(Slots(player).Select(slot => "ABXY"[materials.FindIndex(m => m.color.Equals(slot.color))]));
+    }
 
     static void Send(char button) => Play("Player1" + button + "=1", "wait 1");
 
@@ -144,7 +149,7 @@ public class GameTests
                 Assert.DoesNotMatch("(.)\\1", Message(player));
 
         var players = Round(2);
-        var materials = Get<List<Material>>(Find<SymbolWardrobe>(), "_symbolMaterials");
+        var materials = Materials();
         var corners = new List<(float, float)>();
         foreach (var player in players)
         {

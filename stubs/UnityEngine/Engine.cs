@@ -212,7 +212,9 @@ namespace UnityEngine
                 body.force = Vector3.zero;
                 body.transform.position += body.velocity * deltaTime;
                 var own = body.GetComponent<SphereCollider>();
-                foreach (var other in All<SphereCollider>().Where(c => own != null && c != own).ToArray())
+                if (own == null)
+                    continue;
+                foreach (var other in All<SphereCollider>().Where(c => c != own).ToArray())
                     if ((other.transform.position - body.transform.position).magnitude >= own.radius + other.radius)
                         contacts.Remove((body, other));
                     else if (!body.destroyed && contacts.Add((body, other)))
