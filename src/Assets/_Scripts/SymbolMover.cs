@@ -42,9 +42,9 @@ public class SymbolMover : MonoBehaviour
     }
 
 
-    public void SetSymbolOwner(PlayerScript playerID)
+    public void SetSymbolOwner(PlayerScript owner)
     {
-        _Owner = playerID;
+        _Owner = owner;
     }
 
     // Update is called once per frame
